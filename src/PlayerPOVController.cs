@@ -212,10 +212,9 @@ public class PlayerPOVController : MonoBehaviour
         Camera cam = gameObject.GetComponentInChildren<Camera>();
 
         float orgFov = cam.fieldOfView;
-        // A world-space offset computed from the camera's forward, not added to the current
-        // position; the move is combined with a narrowing field of view to 30 over the same 7
-        // seconds.
-        Vector3 newPos = cam.transform.forward * -0.9f;
+        // Backs 0.9 away along the camera's forward, combined with a narrowing field of view to
+        // 30 over the same 7 seconds.
+        Vector3 newPos = transform.position + cam.transform.forward * -0.9f;
         float tDuration = 7f;
 
         Tween.Position(transform, newPos, tDuration, Ease.InOutSine);
