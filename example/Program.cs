@@ -214,7 +214,7 @@ public static class Room
         Set(panel, "buttons", floors, "clickableArea", repairArea, "buttonEventSystem", Clickable(repairArea, panel.OnClick), "audioClipRepair", Clip("Repair"));
         Listen(panelGo, fuseInserted, panel.TurnOnPower);
         Zoomable(panelGo, onBack, panel.SetInteractive);
-        Add<Elevator>(Make("Elevator", room), "controllerPanel", panel, "currentFloor", 4, "audioClipReachFloor", Clip("Ding"));
+        Add<Elevator>(Make("Elevator", room, 0, 12), "controllerPanel", panel, "currentFloor", 4, "audioClipReachFloor", Clip("Ding"));
 
         // The outro on the final floor.
         GameObject fogGo = Make("PurpleFog", room);
