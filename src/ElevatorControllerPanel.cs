@@ -78,20 +78,21 @@ public class ElevatorControllerPanel : MonoBehaviour
 
         ItemDataSO tmpSelectedItem = Inventory.Instance.GetSelectedItem();
 
-        // The same selected item is offered to every button; each match calls RemoveSelectedItem.
+        // The selected item repairs the first missing button that takes it, and is used up.
         for (int i = 0; i < buttons.Length; i++)
         {
-            TryRepairButton(i, tmpSelectedItem);
+            if (!buttons[i].IsRepaired && TryRepairButton(i, tmpSelectedItem))
+                break;
         }
 
         CheckIfSolved();
     }
 
-    private void TryRepairButton(int i, ItemDataSO tmpSelectedItem)
+    private bool TryRepairButton(int i, ItemDataSO tmpSelectedItem)
     {
         // With nothing selected, clicking the panel repairs nothing.
         if (tmpSelectedItem == null)
-            return;
+            return false;
 
         if (buttons[i].TryToSolve(tmpSelectedItem))
         {
@@ -99,7 +100,10 @@ public class ElevatorControllerPanel : MonoBehaviour
             Inventory.Instance.RemoveSelectedItem();
 
             AudioManager.Instance.PlaySfx(audioClipRepair);
+            return true;
         }
+
+        return false;
     }
 
     private void CheckIfSolved()

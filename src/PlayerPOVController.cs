@@ -200,7 +200,7 @@ public class PlayerPOVController : MonoBehaviour
         // sequence; the fall sound plays only after both tweens finish.
         Sequence.Create()
                 .Chain(Tween.PunchLocalRotation(transform, Vector3.one, 2, 3))
-                .Chain(Tween.LocalRotation(transform, orgPos + Vector3.right * 40, 2, Ease.InBack))
+                .Chain(Tween.LocalRotation(transform, orgRot.eulerAngles + Vector3.right * 40, 2, Ease.InBack))
                 .ChainCallback(() =>
                 {
                     AudioManager.Instance.PlaySfx(audioClipSinkFall);

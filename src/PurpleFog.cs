@@ -44,10 +44,10 @@ public class PurpleFog : MonoBehaviour
     public void FadeOutSound()
     {
         float fadeDuration = 2f;
-        // Only the volume is faded; the audio objects stay active, and each must contain an
+        // Only the volume is faded, of a sound never played too; each audio object must contain an
         // AudioSource.
-        Tween.AudioVolume(fogAtGroundAudio.GetComponentInChildren<AudioSource>(), 0, fadeDuration, Ease.OutSine);
-        Tween.AudioVolume(fogAtWallsAudio.GetComponentInChildren<AudioSource>(), 0, fadeDuration, Ease.OutSine);
+        Tween.AudioVolume(fogAtGroundAudio.GetComponentInChildren<AudioSource>(true), 0, fadeDuration, Ease.OutSine);
+        Tween.AudioVolume(fogAtWallsAudio.GetComponentInChildren<AudioSource>(true), 0, fadeDuration, Ease.OutSine);
     }
 
     public void StopVisuals()

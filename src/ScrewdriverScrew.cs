@@ -47,12 +47,12 @@ public class ScrewdriverScrew : MonoBehaviour
         float animDuration = 0.4f; //must be a bit more that rot duration
         AudioManager.Instance.PlaySfx(audioClip, UnityEngine.Random.Range(0.98f, 1.02f), animDuration);
 
+        Vector3 orgRot = transform.localRotation.eulerAngles;
         // -1440 degrees gives four full turns about local Z.
-        Quaternion newRot = transform.localRotation * Quaternion.Euler(0, 0, -1440); // rotate 4 times
-        newRot.z -= 359;
+        Vector3 newRot = orgRot + new Vector3(0, 0, -1440); // rotate 4 times
         Vector3 newPos = new Vector3(0, 0, 0.025f);
 
-        Tween.LocalRotation(transform, newRot, animDuration * 0.95f, Ease.Default);
+        Tween.LocalEulerAngles(transform, orgRot, newRot, animDuration * 0.95f, Ease.Default);
         // The event fires only once the motion finishes, and the object is destroyed three frames
         // later.
         Tween.LocalPositionZ(transform, newPos.z, animDuration, Ease.InOutSine).OnComplete(() =>

@@ -196,6 +196,21 @@ public class RoomTests
     }
 
     [Fact]
+    public void OneItemRepairsOnlyOneOfTheButtonsThatTakeIt()
+    {
+        Play(toolbox, screwPanel, box, new[] { "click ElevatorPanel", "wait 1.5", "select FloorButton0" });
+        ItemDataSO spare = Inventory.Instance.GetSelectedItem();
+        Engine.SetField(Room.Find("PanelButton9").GetComponent<ElevatorControllerPanelButton>(), "itemToSolve", spare);
+        Inventory.Instance.AddItem(spare);
+
+        Assert.Equal(2, Play("click PanelRepairArea").Split("plays Repair").Length);
+        Assert.False(Active("Floor9Visuals"));
+        Play("select FloorButton0", "click PanelRepairArea");
+        Assert.True(Active("Floor9Visuals"));
+        Assert.False(Active("PanelRepairArea"));
+    }
+
+    [Fact]
     public void ThePoweredPanelRidesTheElevatorAndTheCodeActivatesTheFinalFloor()
     {
         Play(toolbox, screwPanel, box, repair, new[] { "click Back", "wait 1.5" }, window);

@@ -101,6 +101,10 @@ namespace PrimeTween
         public static Tween LocalRotation(Transform target, Vector3 endValue, float duration, Ease ease = Ease.Default)
             => LocalRotation(target, Quaternion.Euler(endValue), duration, ease);
 
+        // Euler angles from start to end, so a turn may pass 360 degrees.
+        public static Tween LocalEulerAngles(Transform target, Vector3 startValue, Vector3 endValue, float duration, Ease ease = Ease.Default)
+            => Make(() => startValue, v => target.localRotation = Quaternion.Euler(v), endValue, Vector3.LerpUnclamped, duration, ease);
+
         // Shakes about the start rotation, dying away to it.
         public static Tween PunchLocalRotation(Transform target, Vector3 strength, float duration, int frequency)
             => new Tween(duration, Ease.Default, () =>

@@ -120,22 +120,22 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        // Inactive objects are skipped.
-        public T[] GetComponentsInChildren<T>()
+        // Inactive objects are skipped, unless includeInactive.
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> found = new List<T>();
-            if (!activeInHierarchy)
+            if (!includeInactive && !activeInHierarchy)
                 return found.ToArray();
 
             found.AddRange(GetComponents<T>());
             foreach (Transform child in transform.children)
-                found.AddRange(child.gameObject.GetComponentsInChildren<T>());
+                found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] all = GetComponentsInChildren<T>();
+            T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default;
         }
     }
