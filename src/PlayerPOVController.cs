@@ -191,7 +191,6 @@ public class PlayerPOVController : MonoBehaviour
 
     private System.Collections.IEnumerator SinkDownAnimationCoroutine()
     {
-        Vector3 orgPos = transform.localPosition;
         Quaternion orgRot = transform.localRotation;
 
         yield return new WaitForEndOfFrame();
