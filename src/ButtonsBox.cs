@@ -82,9 +82,9 @@ public class ButtonsBox : MonoBehaviour
 
     private void ReleaseContent()
     {
-        Collectable[] colles = releasableContent.GetComponentsInChildren<Collectable>();
+        Collectable[] collectables = releasableContent.GetComponentsInChildren<Collectable>();
 
-        foreach (Collectable coll in colles)
-            coll.isCollectable = true;
+        foreach (Collectable collectable in collectables)
+            collectable.isCollectable = true;
     }
 }

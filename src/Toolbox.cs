@@ -64,9 +64,9 @@ public class Toolbox : MonoBehaviour
 
     private void ReleaseContent()
     {
-        Collectable[] colles = releasableContent.GetComponentsInChildren<Collectable>();
+        Collectable[] collectables = releasableContent.GetComponentsInChildren<Collectable>();
 
-        foreach (Collectable coll in colles)
-            coll.isCollectable = true;
+        foreach (Collectable collectable in collectables)
+            collectable.isCollectable = true;
     }
 }

@@ -57,9 +57,9 @@ public class WindowCoverPanel : MonoBehaviour
     private void ReleaseContent()
     {
         releasableContent.SetActive(true);
-        Collectable[] colles = releasableContent.GetComponentsInChildren<Collectable>();
+        Collectable[] collectables = releasableContent.GetComponentsInChildren<Collectable>();
 
-        foreach (Collectable coll in colles)
-            coll.isCollectable = true;
+        foreach (Collectable collectable in collectables)
+            collectable.isCollectable = true;
     }
 }
