@@ -97,7 +97,7 @@ public class PlayerPOVController : MonoBehaviour
         if (isChangingCameraPosition)
             return;
 
-        currentCameraPointIndex = (++currentCameraPointIndex) % fixedCameraPoints.Length;
+        currentCameraPointIndex = (currentCameraPointIndex + 1) % fixedCameraPoints.Length;
 
         AudioManager.Instance.PlaySfx(audioClipClickArrow);
 

@@ -50,12 +50,11 @@ public class ScrewdriverScrew : MonoBehaviour
         Vector3 orgRot = transform.localRotation.eulerAngles;
         // -1440 degrees gives four full turns about local Z.
         Vector3 newRot = orgRot + new Vector3(0, 0, -1440); // rotate 4 times
-        Vector3 newPos = new Vector3(0, 0, 0.025f);
 
         Tween.LocalEulerAngles(transform, orgRot, newRot, animDuration * 0.95f, Ease.Default);
         // The event fires only once the motion finishes, and the object is destroyed three frames
         // later.
-        Tween.LocalPositionZ(transform, newPos.z, animDuration, Ease.InOutSine).OnComplete(() =>
+        Tween.LocalPositionZ(transform, 0.025f, animDuration, Ease.InOutSine).OnComplete(() =>
         {
             onScrewRemoved?.Raise();
             StartCoroutine(DestroyDelayed());
